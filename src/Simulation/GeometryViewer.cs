@@ -1,0 +1,6 @@
+namespace PMod.Simulation
+{
+  public class GeometryViewer : SingletonMonoBehaviour<GeometryViewer>
+  {
+  }
+}
