@@ -1,7 +1,5 @@
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
-using Newtonsoft.Json;
 using UnityEngine;
 
 namespace PMod.Save
@@ -17,18 +15,9 @@ namespace PMod.Save
   // the console's saved data, read from PMod/console.json under the working folder
   public class ConsoleSave
   {
-    public static ConsoleSave Instance = Load();
+    public static ConsoleSave Instance = ModFiles.Read<ConsoleSave>("console.json");
 
     public List<MacroData> macros = new List<MacroData>();
-
-    private static ConsoleSave Load() {
-      string path = Path.Combine("PMod", "console.json");
-      if (!File.Exists(path))
-      {
-        return new ConsoleSave();
-      }
-      return JsonConvert.DeserializeObject<ConsoleSave>(File.ReadAllText(path));
-    }
 
     public List<MacroData> GetAllActiveMacros() {
       return macros.Where(data => data.active).ToList();
