@@ -89,7 +89,8 @@ namespace PMod
         }
         if (handlers.ContainsKey(eventType))
         {
-          foreach (Handler<T> handler in handlers[eventType])
+          // a copy, so a handler may add or remove handlers while this runs
+          foreach (Handler<T> handler in handlers[eventType].ToArray())
           {
             if (DebugConfig.settings.logModEvents)
             {

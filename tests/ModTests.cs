@@ -47,7 +47,11 @@ public class ModTests
       ran.Add(5);
       throw new InvalidOperationException("thrown by handler");
     });
-    bus.On(STRING_EVENT.STRING_EMITTED, "middle", 3, data => ran.Add(3));
+    // a handler that registers another mid-emit doesn't stop the rest
+    bus.On(STRING_EVENT.STRING_EMITTED, "middle", 3, data => {
+      ran.Add(3);
+      bus.On(STRING_EVENT.STRING_EMITTED, "late", 0, late => ran.Add(0));
+    });
 
     string log = Logged(() => bus.Emit(STRING_EVENT.STRING_EMITTED, new StringEventData()));
 
